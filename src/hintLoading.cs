@@ -17,6 +17,7 @@ public class hintLoading : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        StartCoroutine(ShowHints());
     }
 
 
