@@ -123,9 +123,8 @@ public class MainMenuController : MonoBehaviour
             Sm.NextButton();
 
 
-            // Uses <=, enabling one index past the stored count; with 3 unlocked, indexes 0 to 3
-            // become interactable.
-            for (int i = 0; i <= LevelsUnlocked; i++)
+            // Every index below the stored count becomes interactable, as in openRivals.
+            for (int i = 0; i < LevelsUnlocked; i++)
             {
                 allLevels[i].GetComponent<Button>().interactable = true;
             }

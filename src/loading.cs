@@ -14,6 +14,8 @@ public class loading : MonoBehaviour
         // Keeps the screen awake during the timed splash.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Screen.SetResolution(1024, 576, true);
+        // A race may end with time stopped, and the menu's transitions run on scaled time.
+        Time.timeScale = 1f;
         // DirectLS skips the splash and lands on car selection, e.g. when returning from gameplay.
         if (!MainMenuController.DirectLS)
         {
