@@ -323,6 +323,7 @@ public class GameManager : MonoBehaviour {
         {
             startTime += Time.deltaTime;
             UC.Txt_TimerText.text = FormatTime(startTime);
+            playerValues.top_Speed = Mathf.Max(playerValues.top_Speed, VM.currentSpeed);
         }
 
     }
@@ -406,9 +407,8 @@ public class GameManager : MonoBehaviour {
 
             UC.Rpm_Needle.transform.eulerAngles = currentAngle;
 
-            // The same scale of 8 units as the needle keeps the perfect zone lined up with the
-            // needle's angle.
-            var PerfectPatchRotation = 8 * _Inputs.Early_Shift_Value;
+            // The same scale as the needle keeps the perfect zone lined up with the needle's angle.
+            var PerfectPatchRotation = 8 * _Inputs.Early_Shift_Value * 10;
 
             UC.PerfectPatch.transform.eulerAngles = new Vector3(0, 0, -PerfectPatchRotation);
         }
@@ -423,6 +423,7 @@ public class GameManager : MonoBehaviour {
         Current_Car = VM.newVehicle;
         _Inputs = Current_Car.GetComponent<Car_Inputs_Custom>();
         TriggerSystem.Timer = true;
+        Start_Acc = true;
 
         Current_Car.GetComponent<Rigidbody>().isKinematic = false;
         Current_Car.GetComponent<Rigidbody>().drag = 0;
@@ -537,8 +538,7 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears the static race state before a scene reload. Early_Prompt is not included in this
-    /// list.
+    /// Clears the static race state before a scene reload.
     /// </summary>
     public static void Reset()
     {
@@ -555,6 +555,7 @@ public class GameManager : MonoBehaviour {
         Early_Shift = false;
         Perfect_Shift = false;
         Late_Shift = false;
+        Early_Prompt = false;
         Perfect_Prompt = false;
         Late_Prompt = false;
         ChangeGear = false;

@@ -42,6 +42,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Clamp01(float t) { return t < 0 ? 0 : t > 1 ? 1 : t; }
         public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
