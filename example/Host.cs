@@ -15,7 +15,6 @@ public static class Host
 
     public static void Start()
     {
-        Engine.Reset();
         Engine.AddScene(0, "MainMenu", MenuScene.Build);
         for (int i = 1; i <= 10; i++)
         {
