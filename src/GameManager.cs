@@ -106,6 +106,7 @@ public class GameManager : MonoBehaviour {
 
         Update_Meter = false;
         GameOver = false;
+        TriggerSystem.Timer = false;
         Time.timeScale = 1f;
 
         _target = target;
