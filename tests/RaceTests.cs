@@ -72,6 +72,10 @@ public class RaceTests : GameTest
         Assert.True(TriggerSystem.Timer && Shown("RpmMeter") && !Shown("StartBar"));
         Assert.Equal(0f, Rival.drag);
         Assert.Equal(0.2f, Car.GetComponentInChildren<GasMotor>().power);
+        var sway = Find("CameraParent").transform.localPosition;
+        Play("wait 1");
+        Assert.NotEqual(sway, Find("CameraParent").transform.localPosition);
+        Assert.InRange(Find("CameraParent").transform.localPosition.magnitude, 0.001f, 0.05f);
     }
 
     [Fact]

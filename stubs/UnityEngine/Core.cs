@@ -30,7 +30,7 @@ namespace UnityEngine
         public static void SetResolution(int width, int height, bool fullscreen) { }
     }
 
-    public enum KeyCode { None, Return, Escape }
+    public enum KeyCode { Return, Escape }
 
     public static class Input
     {

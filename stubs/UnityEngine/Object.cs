@@ -21,8 +21,8 @@ namespace UnityEngine
         internal Object Copy() { return (Object)MemberwiseClone(); }
 
         public static GameObject Instantiate(GameObject original, Transform parent = null) { return Engine.Clone(original, parent); }
-        public static void Destroy(Object obj) { Engine.Destroy(obj is Component c ? c.gameObject : (GameObject)obj); }
-        public static void DontDestroyOnLoad(Object target) { Engine.kept.Add(target is Component c ? c.gameObject : (GameObject)target); }
+        public static void Destroy(Object obj) { Engine.Destroy((GameObject)obj); }
+        public static void DontDestroyOnLoad(Object target) { Engine.kept.Add((GameObject)target); }
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (var go in Engine.All())
@@ -191,7 +191,6 @@ namespace UnityEngine
         }
 
         internal void SetParentRaw(Transform p) { parentTransform = p; }
-        public int childCount => children.Count;
         public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string n)
