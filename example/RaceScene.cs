@@ -4,11 +4,13 @@ using static Ui;
 
 /// <summary>
 /// One drag race: scenes Level 1 to Level 10, and level 0 for the tutorial (Scene_0_Training),
-/// which has no rival. The cars start at z = 0 and the finish line is 400 m ahead.
+/// which has no rival. The cars start at z = 0 and the finish line is 400 m ahead; the destination
+/// that the progress bars measure to is at the end of the run-off, beyond where the braked cars stop.
 /// </summary>
 static class RaceScene
 {
     public const float Distance = 400f;
+    public const float RunOff = 200f;
     public static readonly float[] CarPowers = { 0.2f, 0.21f, 0.22f };
     public const float RivalPower = 0.15f;
 
@@ -72,7 +74,7 @@ static class RaceScene
         }
 
         gm.Destination = Obj("Destination");
-        gm.Destination.transform.position = new Vector3(0, 0, Distance);
+        gm.Destination.transform.position = new Vector3(0, 0, Distance + RunOff);
         gm.target = gm.Destination.transform;
 
         var countdown = gm.Starting_Anim = Obj("Countdown");
@@ -80,10 +82,17 @@ static class RaceScene
         clip.clipLength = 4.5f;
         clip.endEvent = "AnimEnd";
         countdown.AddComponent<_321>();
+        // The cut-scene stands at the finish until Starting_Anim brings it to the spawn point.
         var cutScene = Obj("CutScene");
+        cutScene.transform.position = new Vector3(0, 0, Distance);
+        // The sweep's ends are recorded from the camera's transform, as in the editor.
         var sweep = Obj("CutSceneCamera", cutScene).AddComponent<LerpPosition>();
-        sweep.initialPosition = new Vector3(6, 2, 6);
-        sweep.finalPosition = new Vector3(0, 2, -8);
+        sweep.transform.localPosition = new Vector3(6, 2, 6);
+        sweep.transform.localEulerAngles = new Vector3(0, 225, 0);
+        sweep.SetInitialTransform();
+        sweep.transform.localPosition = new Vector3(0, 2, -8);
+        sweep.transform.localEulerAngles = new Vector3(0, 0, 0);
+        sweep.SetFinalTransform();
         sweep.lerpDuration = 3f;
         sweep.startOnEnable = true;
         sweep.lerpEndEvent = new CustomEvents();
@@ -125,7 +134,7 @@ static class RaceScene
     {
         var car = Label(name, caption, parent);
         car.transform.localPosition = new Vector3(x, 0, 0);
-        car.AddComponent<Rigidbody>().isKinematic = true;
+        car.AddComponent<Rigidbody>();
         car.AddComponent<VehicleParent>().acceleration = 40f;
         var body = Obj("Body", car);
         body.tag = tag;
@@ -156,8 +165,6 @@ static class RaceScene
         uc.Player_Distance = Picture(Obj("PlayerProgress", uc.InGame), "your progress");
         uc.Enemy_Distance = Picture(Obj("RivalProgress", uc.InGame), "rival progress");
         Label("Accelerate", "(pedal: hold / release)", uc.InGame);
-        Button("GearUp", uc.InGame, uc.Btn_GearUp);
-        Button("GearDown", uc.InGame, uc.Btn_GearDown);
         uc.Shift_Early_Prompt = Label("EarlyPrompt", "Get ready to shift...", uc.InGame, false);
         uc.Shift_Perfect_Prompt = Label("PerfectPrompt", "Shift now!", uc.InGame, false);
         uc.Shift_Late_Prompt = Label("LatePrompt", "Shift, you are late!", uc.InGame, false);
@@ -188,6 +195,8 @@ static class RaceScene
         uc.needle_green = new Sprite("rpm needle green");
         uc.needle_red = new Sprite("rpm needle red");
         uc.PerfectPatch = Obj("PerfectPatch", uc.Rpm_Meter);
+        Button("GearUp", uc.Rpm_Meter, uc.Btn_GearUp);
+        Button("GearDown", uc.Rpm_Meter, uc.Btn_GearDown);
 
         uc.Start_Bar = Label("StartBar", "Get ready: 3, 2, 1... hold the pedal to rev.", canvas);
         Button("Go", uc.Start_Bar, uc.Btn_Start_Input);

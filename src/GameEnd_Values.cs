@@ -20,7 +20,7 @@ public class GameEndValues : MonoBehaviour {
 			PlayerPrefs.SetFloat(SceneManager.GetActiveScene().buildIndex + " race_Time", GameManager.GM.playerValues.race_Time);
 			best_Record.text = FormatTime(GameManager.GM.playerValues.race_Time) + " sec";
 		} else {
-			best_Record.text = FormatTime(PlayerPrefs.GetFloat(SceneManager.GetActiveScene().buildIndex + " race_Time")) + " sec";
+			best_Record.text = FormatTime(PlayerPrefs.GetFloat(SceneManager.GetActiveScene().buildIndex + " race_Time", 30f)) + " sec";
 		}
 
 		opponentInfo.player_Name.text = GameManager.GM.opponentValues.player_Name.ToString();

@@ -417,10 +417,12 @@ public class GameManager : MonoBehaviour {
 
     /// <summary>
     /// Launches the race: it enables physics on both cars, starts the timer, and swaps the launch
-    /// meter for the RPM meter.
+    /// meter for the RPM meter. It launches once: Go, Return and the countdown's end all call it.
     /// </summary>
     public void Start_Input()
     {
+        if (Start_Acc)
+            return;
         Current_Car = VM.newVehicle;
         _Inputs = Current_Car.GetComponent<Car_Inputs_Custom>();
         TriggerSystem.Timer = true;
@@ -488,11 +490,13 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Gear down does not lower CurrentGear, so the cap in GearUp counts only upshifts.
+    /// Gear down lowers CurrentGear, not below first, so the cap in GearUp follows the gear.
     /// </summary>
     public void GearDown()
     {
         UC.needle.sprite = UC.needle_blue;
+        if (CurrentGear > 1)
+            CurrentGear -= 1;
         _Inputs.GearDown();
     }
 

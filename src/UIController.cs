@@ -149,8 +149,8 @@ public class UIController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Static state is reset and time unfrozen first, so the reloaded scene starts clean and the 3
-    /// s wait can run.
+    /// Static state is reset and time unfrozen first, so the reloaded scene starts clean. The 3 s
+    /// wait is in real time, because the finish trigger may still stop time.
     /// </summary>
     public void Btn_Restart () {
         TriggerSystem.Timer = false;
@@ -163,13 +163,13 @@ public class UIController : MonoBehaviour {
     IEnumerator _WaitRestart()
     {
         Level_Load.SetActive(true);
-        yield return new WaitForSeconds(3f);
+        yield return new WaitForSecondsRealtime(3f);
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     public void LoadNextLevel () {
-        // Index 9 is treated as the last level, which matches the unlock cap of 10.
-        if (SceneManager.GetActiveScene().buildIndex == 9)
+        // Index 10 is the last level, which matches the unlock cap of 10.
+        if (SceneManager.GetActiveScene().buildIndex == 10)
         {
             StartCoroutine("GameFinishLoading");
         }

@@ -66,10 +66,17 @@ public class RaceTests : GameTest
     public void CountdownEndLaunchesWithoutABoostWhenNotRevved()
     {
         Race(1);
-        Play("wait 4.9");
+        var cutScene = Find("CutSceneCamera").transform;
+        Assert.Equal(0f, cutScene.parent.position.z);
+        Play("wait 1.5");
+        Assert.Equal(292.5f, cutScene.eulerAngles.y, 0);
+        Play("wait 1.6");
+        Assert.False(Shown("CutScene") || Find("CameraRig").GetComponent<CameraControl>().enabled);
+        Play("wait 1.8");
         Assert.False(TriggerSystem.Timer);
         Play("wait 0.2");
         Assert.True(TriggerSystem.Timer && Shown("RpmMeter") && !Shown("StartBar"));
+        Assert.True(Find("CameraRig").GetComponent<CameraControl>().enabled);
         Assert.Equal(0f, Rival.drag);
         Assert.Equal(0.2f, Car.GetComponentInChildren<GasMotor>().power);
         var sway = Find("CameraParent").transform.localPosition;
@@ -124,19 +131,27 @@ public class RaceTests : GameTest
         Assert.Contains("Perfect shift!", Host.Show());
         Assert.Equal(GM.Drag_Value, Rival.drag);
         Assert.Equal(0f, Car.GetComponent<Rigidbody>().drag);
+        Assert.True(Shown("TireMarks") && GM.MainCamera.transform.localPosition.magnitude > 0);
         Play("wait 0.8");
         Assert.True(GM.MainCamera.GetComponent<Camera>().fieldOfView > 65);
+        Assert.Equal(0f, GM.MainCamera.transform.localPosition.magnitude);
         Assert.Equal(GM.Boost_Value, Car.GetComponentInChildren<GasMotor>().power);
+        Play("wait 0.3");
+        Assert.False(Shown("TireMarks") || Shown("PerfectShift"));
+        Play("wait 1");
+        Assert.Equal(60f, GM.MainCamera.GetComponent<Camera>().fieldOfView);
     }
 
     [Fact]
-    public void GearUpStopsAtTheTopGearCountingOnlyUpshifts()
+    public void GearButtonsShowAtTheLaunchAndReachTheTopGearAfterADownshift()
     {
         Race(1);
-        Play("wait 5.1");
+        Assert.DoesNotContain("GearUp", Play("wait 4.9", "show"));
+        Play("wait 0.2");
         var gearbox = Car.GetComponentInChildren<GearboxTransmission>();
-        Play("click GearUp", "click GearUp", "click GearUp", "click GearUp", "click GearDown", "click GearUp");
-        Assert.Equal(3, gearbox.currentGear);
+        Play("click GearUp", "click GearUp", "click GearUp", "click GearDown", "click GearUp", "click GearUp", "click GearUp");
+        Assert.Equal(4, gearbox.currentGear);
+        Assert.Equal(5 * 0.5f, Car.GetComponent<Rigidbody>().drag, 2);
     }
 
     [Fact]
@@ -148,6 +163,12 @@ public class RaceTests : GameTest
         Assert.Contains("1\n  st", shown);
         Assert.True(UIController.UC.Player_Distance.fillAmount > 0.02f);
         Assert.Contains("2\n  nd", Play("release", "wait 3", "show"));
+        // Two perfect shifts and no more: the rival crosses first and brakes as the player comes in.
+        Play("hold");
+        for (int shifts = 0; shifts < 2; shifts++) { Until("PerfectPrompt"); Play("click GearUp", "wait 0.1"); }
+        while (Car.transform.position.z < Find("FinishLine").transform.position.z - 10) Engine.Frame();
+        Assert.True(Find("FinishLine").GetComponent<TriggerSystem>().aiReached);
+        Assert.Contains("2\n  nd", Host.Show());
     }
 
     [Fact]
@@ -160,8 +181,12 @@ public class RaceTests : GameTest
         Assert.Equal(2, PlayerPrefs.GetInt("LevelsUnlocked"));
         Assert.Equal(2, PlayerPrefs.GetInt("Cars"));
         Assert.Equal(1, PlayerPrefs.GetInt("Player_Position"));
+        Assert.Equal(GM.playerValues.race_Time, PlayerPrefs.GetFloat("1 race_Time"));
         Assert.Equal(1f, Time.timeScale);
-        Play("wait 4");
+        Assert.False(GM.MainCamera.GetComponent<Camera>().enabled);
+        Play("wait 1.6");
+        Assert.True(GM.MainCamera.GetComponent<Camera>().enabled && !Shown("FinishCam"));
+        Play("wait 2.4");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Car.GetComponent<Rigidbody>().drag > 1 && Rival.drag >= 1);
         Assert.Contains("interstitial ad 4", output.ToString());
@@ -171,7 +196,7 @@ public class RaceTests : GameTest
     public void LossShowsTheResultsWithTimesTopSpeedsAndTheBestTime()
     {
         Race(1);
-        Play("wait 5.1", "hold");
+        Play("wait 5.1", "hold", "wait 0.5", "release", "wait 5", "hold");
         Drive(false);
         Assert.True(Shown("FailPanel"));
         Assert.Equal(1, PlayerPrefs.GetInt("LevelsUnlocked", 1));
@@ -182,21 +207,24 @@ public class RaceTests : GameTest
         Assert.Equal("Rival 1", Result("RivalName"));
         Assert.Equal("54 KM/H", Result("YouSpeed"));
         Assert.Equal("198 KM/H", Result("RivalSpeed"));
-        Assert.StartsWith("27 : ", time);
+        Assert.StartsWith("31 : ", time);
         Assert.StartsWith("11 : ", Result("RivalTime"));
-        Assert.Equal(time, Result("Best"));
-        Assert.Equal(GM.playerValues.race_Time, PlayerPrefs.GetFloat("1 race_Time"));
+        Assert.Equal("30 : 00 sec", Result("Best"));
+        Assert.False(PlayerPrefs.HasKey("1 race_Time"));
     }
 
     [Fact]
     public void TutorialEndIsSavedAndItsPanelShown()
     {
         Race(0);
-        Play("wait 5.1", "hold");
+        Assert.Contains("[launch: perfect!]", Play("wait 1", "hold", "wait 2.2", "show"));
+        Play("key Return");
         Drive(true);
+        Assert.True(Find("GearPrompt").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Tutorial_"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("Tutorial complete!", Host.Show());
+        Assert.True(Car.GetComponent<Rigidbody>().drag >= 2 && !GameManager.GameStart);
     }
 
     [Fact]
@@ -212,10 +240,13 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void RestartClearsTheRaceStateAndReloadsTheLevel()
+    public void RestartFromTheResultsClearsTheRaceStateAndReloadsTheLevel()
     {
         Race(2);
-        Play("wait 5.1", "click Pause");
+        PerfectLaunch();
+        Drive(true);
+        // The rival comes in, and time stops a second later, within the wait for the reload.
+        while (!Find("FinishLine").GetComponent<TriggerSystem>().aiReached) Engine.Frame();
         GameManager.Early_Prompt = true;
         Play("click Restart");
         Assert.False(GameManager.Early_Prompt || TriggerSystem.Timer);
@@ -233,11 +264,11 @@ public class RaceTests : GameTest
         Play("wait 5.1", "click Pause", "click Menu", "wait 1.6");
         Assert.Contains("buttons: Play, More, Rate, Privacy, Exit", Host.Show());
 
-        Race(2);
+        Race(9);
         GM.levelComplete(0);
         Assert.Contains("buttons: Back, Next, Car1", Play("wait 0.1", "click Next", "wait 5.1", "show"));
 
-        Race(9);
+        Race(10);
         GM.levelComplete(0);
         Play("wait 0.1", "click Next", "wait 4.1");
         Assert.False(MainMenuController.isSecondLoad);
@@ -251,8 +282,11 @@ public class RaceTests : GameTest
         Play("wait 5.1");
         Car.transform.position = Find("Barrier").transform.position;
         Assert.Contains("Restricted area!", Play("wait 0.04", "show"));
+        Assert.NotEqual(0f, Find("RestrictPrompt").transform.localPosition.magnitude);
         Car.transform.position = Find("Obstacle").transform.position;
-        Play("wait 2.1");
+        Play("wait 1.1");
+        Assert.Equal(0f, Find("RestrictPrompt").transform.localPosition.magnitude);
+        Play("wait 1");
         Assert.False(Shown("RestrictPrompt"));
         Assert.True(Shown("ObstaclePrompt"));
     }

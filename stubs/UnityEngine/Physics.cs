@@ -9,7 +9,10 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float drag;
-        public bool isKinematic;
+        bool kinematic;
+
+        /// <summary>As in Unity, a body that is made kinematic stops and keeps no velocity.</summary>
+        public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = new Vector3(0, 0, 0); } }
     }
 
     public class Collider : Component
