@@ -89,7 +89,10 @@ static class MenuScene
         var rivals = mmc.leaderBoards = mmc.RivalSelection.AddComponent<New_LeaderBoard>();
         var checker = mmc.RivalSelection.AddComponent<LevelChecker>();
         rivals.opponentNames = Rivals;
-        rivals.cars = new GameObject[Rivals.Length];
+        // cars[k] is the car that rival k races in Level k, as the race scene's Enemy_Cars; slot 0 is unused.
+        rivals.cars = new GameObject[Rivals.Length + 1];
+        for (int k = 0; k < rivals.cars.Length; k++)
+            rivals.cars[k] = Label("Rival car " + k, "Rival car " + k, mmc.RivalsEnvironment, false);
         rivals.defeatedText = new GameObject[Rivals.Length];
         mmc.allLevels = checker.Levels = new GameObject[Rivals.Length];
         checker.Levels_Lock = new GameObject[Rivals.Length];
@@ -99,7 +102,6 @@ static class MenuScene
         {
             int index = i;
             mmc.Sm.pages[i] = Label("Page" + (i + 1), "Rival " + (i + 1) + ": " + Rivals[i], mmc.Sm.gameObject, i == 0);
-            rivals.cars[i] = Label("Rival car " + (i + 1), "Rival car " + (i + 1), mmc.RivalsEnvironment, false);
             var row = Label("Row" + (i + 1), (i + 1) + ". " + Rivals[i], mmc.RivalSelection);
             Button("Rival" + (i + 1), row, () => rivals.setCurrentReferences(index));
             // A challenge also picks its rival, so the race knows the opponent's name.
@@ -123,9 +125,10 @@ static class MenuScene
             var rowObj = Label("Rank" + (i + 1), Rivals[Rivals.Length - 1 - i], pool);
             Picture(rowObj, "rank " + (i + 1));
             ranking.Positions.Add(rowObj);
-            // Slot i holds the rival of level 10 - i; Btn_Challenge loads build index Index - 1.
+            // Row i holds the rival of level 10 - i, and its button moves with it; Btn_Challenge
+            // loads build index Index - 1.
             int level = Rivals.Length - i;
-            ranking.Challenge_Button.Add(Button("RankChallenge" + (i + 1), ranking.gameObject, () => { rivals.setCurrentReferences(level - 1); ranking.Btn_Challenge(level + 1); }));
+            ranking.Challenge_Button.Add(Button("RankChallenge" + (i + 1), rowObj, () => { rivals.setCurrentReferences(level - 1); ranking.Btn_Challenge(level + 1); }));
         }
     }
 }

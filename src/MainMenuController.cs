@@ -91,7 +91,9 @@ public class MainMenuController : MonoBehaviour
     public void UnlockedAllLevels()
     {
         
-        // Stores the count of levels, so every index below allLevels.Length is unlocked.
+        // Stores the count of levels, so every index below allLevels.Length is unlocked; the field
+        // follows, as RewardComplete reads it.
+        LevelsUnlocked = allLevels.Length;
         PlayerPrefs.SetInt("LevelsUnlocked", allLevels.Length);
 
         for (int i = 0; i < allLevels.Length; i++)

@@ -14,8 +14,7 @@ public class hintLoading : MonoBehaviour
     public int hintsIndex;
     public bool isLinear;
 
-    // Start is called before the first frame update
-    void Start()
+    void OnEnable()
     {
         StartCoroutine(ShowHints());
     }

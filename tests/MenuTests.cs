@@ -21,7 +21,8 @@ public class MenuTests : GameTest
         Host.Start();
         Assert.Contains("Disclaimer", Play("wait 5", "show"));
         Assert.Contains("buttons: \n", Play("wait 7.1", "show"));
-        Assert.Contains("buttons: Play, More, Rate, Privacy, Exit", Play("wait 0.5", "show"));
+        Assert.Contains("buttons: Play, More\n", Play("wait 0.2", "show"));
+        Assert.Contains("buttons: Play, More, Rate, Privacy, Exit", Play("wait 0.3", "show"));
         Assert.True(MainMenuController.isSecondLoad);
         Assert.Contains("interstitial ad 0", output.ToString());
 
@@ -67,6 +68,13 @@ public class MenuTests : GameTest
         Assert.Equal(1, GameManager.Car_Index);
         Assert.Contains("Car 2: Muscle Car", shown);
         Assert.DoesNotContain("Car 1: Street Coupe", shown);
+
+        // Back from a race, the menu opens on car selection with the car that raced.
+        MainMenuController.DirectLS = true;
+        SceneManager.LoadScene(0);
+        shown = Play("wait 0.04", "show");
+        Assert.Contains("Car 2: Muscle Car", shown);
+        Assert.DoesNotContain("Car 1: Street Coupe", shown);
     }
 
     [Fact]
@@ -94,8 +102,8 @@ public class MenuTests : GameTest
 
         Play("click Rival2");
         Assert.Equal("Dusty Dan", MainMenuController.opponentName);
-        Assert.True(Shown("Rival car 3"));
-        Assert.False(Shown("Rival car 2"));
+        Assert.True(Shown("Rival car 2"));
+        Assert.False(Shown("Rival car 1") || Shown("Rival car 3"));
     }
 
     [Fact]
@@ -131,6 +139,9 @@ public class MenuTests : GameTest
     {
         ToRivals(1);
         Play("click UnlockAll");
+        Assert.Equal(10, PlayerPrefs.GetInt("LevelsUnlocked"));
+        Assert.True(Clickable("Challenge10"));
+        Play("click WatchVideo", "click Back", "wait 1.1", "click Next", "wait 4.1");
         Assert.Equal(10, PlayerPrefs.GetInt("LevelsUnlocked"));
         Assert.True(Clickable("Challenge10"));
     }
@@ -189,23 +200,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void RankingPlacesThePlayerByWinsAndItsChallengesLoadLevels()
+    public void RankingPlacesThePlayerByWinsAndItsChallengesLoadTheirRowsRivals()
     {
-        PlayerPrefs.SetInt("Player_Position", 2);
-        ToRivals(3);
-        Play("wait 5");
-        var table = Find("Table").transform;
-        Assert.Equal("PlayerRow", table.GetChild(7).gameObject.name);
-        Assert.False(Shown("RankChallenge6"));
-        Assert.True(Shown("RankChallenge7"));
-        Play("click RankChallenge7", "wait 0.02");
-        Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
-        Assert.Equal(4, GameManager.Enemy_Index);
+        PlayerPrefs.SetInt("Player_Position", 1);
+        ToRivals(2);
+        string shown = Play("wait 5", "show");
+        Assert.Contains("Turbo Tess\n  [rank 8]\n  You\n  [player badge]\n  Dusty Dan\n  [rank 10]", shown);
+        Assert.EndsWith("Back, RankChallenge8, RankChallenge9", shown.Split('\n')[^2]);
+        Play("click " + Find("Rank9").GetComponentInChildren<UnityEngine.UI.Button>().gameObject.name, "wait 0.02");
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(2, GameManager.Enemy_Index);
+        Assert.Equal("Dusty Dan", MainMenuController.opponentName);
     }
 
     [Fact]
     public void LoadingScreenShowsAHintAndTurnsItsSpinner()
     {
+        PlayerPrefs.SetInt("Tutorial_", 1);
         Host.Start();
         Play(Menu, "click Play", "wait 2.1");
         Assert.True(Shown("LoadingPanel"));
@@ -214,5 +225,10 @@ public class MenuTests : GameTest
         Play("wait 3");
         Assert.StartsWith("Hint: ", Caption("Hint"));
         Assert.NotEqual(angle, Find("Spinner").transform.localEulerAngles.z);
+
+        // A later loading screen shows a hint of its own.
+        Find("Hint").GetComponent<UnityEngine.UI.Text>().text = "";
+        Play("wait 2", "click Next", "wait 4.1", "click Challenge1", "wait 4.1");
+        Assert.StartsWith("Hint: ", Caption("Hint"));
     }
 }
