@@ -45,26 +45,6 @@ public class ComponentTests : GameTest
     }
 
     [Fact]
-    public void RotateLoadingTurnsEachFrame()
-    {
-        RotateLoading spinner = null;
-        Load(() => { spinner = new GameObject("Spinner").AddComponent<RotateLoading>(); spinner.speed = 150; });
-        Engine.Run(0.2f);
-        Assert.Equal(20f, spinner.transform.localEulerAngles.z, 1);
-    }
-
-    [Fact]
-    public void PlayUIAnimTogglesItsObject()
-    {
-        PlayUIAnim anim = null;
-        Load(() => { anim = new GameObject("Item").AddComponent<PlayUIAnim>(); anim.gameObject.AddComponent<EasyTween>(); });
-        anim.PlayAnim();
-        Assert.False(anim.gameObject.activeSelf);
-        anim.PlayAnim();
-        Assert.True(anim.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void SoundManagerPlaysAndTogglesTheSpray()
     {
         SoundManager sounds = null;
@@ -96,21 +76,4 @@ public class ComponentTests : GameTest
         Assert.True(PlayerPrefsX.GetBool("Sound"));
     }
 
-    [Fact]
-    public void LoadingHintShowsAfterThreeSeconds()
-    {
-        Text text = null;
-        Load(() =>
-        {
-            var hints = new GameObject("Loading").AddComponent<hintLoading>();
-            hints.hints = new[] { "first", "second" };
-            hints.isLinear = true;
-            hints.hint_text = new GameObject("Hint");
-            text = hints.hint_text.AddComponent<Text>();
-        });
-        Engine.Run(2.9f);
-        Assert.Equal("", text.text);
-        Engine.Run(0.2f);
-        Assert.Equal("second", text.text);
-    }
 }

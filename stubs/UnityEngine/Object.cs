@@ -191,7 +191,6 @@ namespace UnityEngine
         }
 
         internal void SetParentRaw(Transform p) { parentTransform = p; }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string n)
         {

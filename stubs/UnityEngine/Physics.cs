@@ -17,13 +17,12 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
         public bool isTrigger;
 
         internal bool Overlaps(Collider other)
         {
-            Vector3 a = transform.position + center, b = other.transform.position + other.center;
+            Vector3 a = transform.position, b = other.transform.position;
             return System.Math.Abs(a.x - b.x) * 2 < size.x + other.size.x
                 && System.Math.Abs(a.y - b.y) * 2 < size.y + other.size.y
                 && System.Math.Abs(a.z - b.z) * 2 < size.z + other.size.z;
