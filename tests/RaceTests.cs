@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -32,7 +33,10 @@ public class RaceTests : GameTest
         }
     }
 
-    static void Until(string prompt) { for (int i = 0; i < 200 && !Shown(prompt); i++) Engine.Frame(); }
+    /// <summary>Runs frames until done, or for at most that many frames.</summary>
+    static void Until(Func<bool> done, int frames = 1000) { for (int i = 0; i < frames && !done(); i++) Engine.Frame(); }
+
+    static void Until(string prompt) { Until(() => Shown(prompt), 200); }
 
     [Fact]
     public void SetUpSpawnsTheChosenCarAndTheLevelsRivalAndHoldsThemUntilTheStart()
@@ -166,7 +170,7 @@ public class RaceTests : GameTest
         // Two perfect shifts and no more: the rival crosses first and brakes as the player comes in.
         Play("hold");
         for (int shifts = 0; shifts < 2; shifts++) { Until("PerfectPrompt"); Play("click GearUp", "wait 0.1"); }
-        while (Car.transform.position.z < Find("FinishLine").transform.position.z - 10) Engine.Frame();
+        Until(() => Car.transform.position.z >= Find("FinishLine").transform.position.z - 10);
         Assert.True(Find("FinishLine").GetComponent<TriggerSystem>().aiReached);
         Assert.Contains("2\n  nd", Host.Show());
     }
@@ -246,7 +250,7 @@ public class RaceTests : GameTest
         PerfectLaunch();
         Drive(true);
         // The rival comes in, and time stops a second later, within the wait for the reload.
-        while (!Find("FinishLine").GetComponent<TriggerSystem>().aiReached) Engine.Frame();
+        Until(() => Find("FinishLine").GetComponent<TriggerSystem>().aiReached);
         GameManager.Early_Prompt = true;
         Play("click Restart");
         Assert.False(GameManager.Early_Prompt || TriggerSystem.Timer);
