@@ -55,9 +55,8 @@ public class BoostCamera : MonoBehaviour {
 		timeTakenDuringLerp = 1f;
 		_startBlur = 0.14f;
 		_endBlur = 0.02f;
-		// The start values are fixed, so the return phase begins at 70 whatever distanceToMove is.
-		_startPosition = 70f;
-		_endPosition = 70f - distanceToMove;
+		_startPosition = 60f + distanceToMove;
+		_endPosition = 60f;
 		StartLerping();
 	}
 	

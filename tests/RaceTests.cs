@@ -128,6 +128,7 @@ public class RaceTests : GameTest
     public void PerfectShiftBoostsTheCarAndSlowsTheRival()
     {
         Race(1);
+        GM.MainCamera.GetComponent<BoostCamera>().distanceToMove = 20;
         Play("wait 5.1", "hold");
         Until("PerfectPrompt");
         Assert.Contains("[rpm needle green]", Host.Show());
@@ -137,7 +138,7 @@ public class RaceTests : GameTest
         Assert.Equal(0f, Car.GetComponent<Rigidbody>().drag);
         Assert.True(Shown("TireMarks") && GM.MainCamera.transform.localPosition.magnitude > 0);
         Play("wait 0.8");
-        Assert.True(GM.MainCamera.GetComponent<Camera>().fieldOfView > 65);
+        Assert.True(GM.MainCamera.GetComponent<Camera>().fieldOfView > 75);
         Assert.Equal(0f, GM.MainCamera.transform.localPosition.magnitude);
         Assert.Equal(GM.Boost_Value, Car.GetComponentInChildren<GasMotor>().power);
         Play("wait 0.3");
