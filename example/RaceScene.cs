@@ -39,7 +39,7 @@ static class RaceScene
         gm.MainCamera = camera;
         gm.isToturial = tutorial;
         gm.GivePlayerBoost = true;
-        gm.GiveEnemyDrag = !tutorial;
+        gm.GiveEnemyDrag = true;
         gm.Txt_Chapter = tutorial ? "Tutorial" : "Chapter " + level;
         gm.Txt_LvlDescription = tutorial ? "Learn to launch and to shift gears." : "Beat " + MenuScene.Rivals[level - 1] + " over a quarter mile.";
         gm.Txt_Task = tutorial ? "Task: reach the finish line." : "Task: shift in the green and win.";

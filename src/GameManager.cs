@@ -120,7 +120,7 @@ public class GameManager : MonoBehaviour {
         UC.Txt_Task.text = Txt_Task;
 
         // Tutorial scenes have no opponent, so _Rigidbody_Enemy stays unset and every enemy access
-        // below is guarded by isToturial.
+        // below is guarded by isToturial, or by a null check where isToturial may have been cleared.
         if (!isToturial)
         {
             for (int i = 0; i < Enemy_Cars.Length; i++)
@@ -250,7 +250,7 @@ public class GameManager : MonoBehaviour {
         {
 
             // The enemy gets a temporary drag that Boost_Func then decays back to zero.
-            if (GiveEnemyDrag)
+            if (GiveEnemyDrag && _Rigidbody_Enemy != null)
             {
                 _Rigidbody_Enemy.drag = Drag_Value;
                 StartCoroutine("Boost_Func");
@@ -344,7 +344,7 @@ public class GameManager : MonoBehaviour {
 
         // This guards against a fraction that would round up to 100 when formatted with two
         // digits.
-        if (fraction > 99)
+        if (fraction >= 99.5f)
         {
             fraction = 0;
         }
