@@ -34,9 +34,13 @@ public class LeaderBoard : MonoBehaviour
         // Saved position counts from the bottom: a saved 0 puts the player at index 9, a saved 9
         // at index 0.
         Player_Position = 9 - Player_Position;
-        Positions.Insert(Player_Position, Player);
-        // Dropping the last entry keeps the list at its original length after the insert.
-        Positions.RemoveAt(Positions.Count-1);
+        // The player is placed once; on a later enable the list already holds the player.
+        if (!Positions.Contains(Player))
+        {
+            Positions.Insert(Player_Position, Player);
+            // Dropping the last entry keeps the list at its original length after the insert.
+            Positions.RemoveAt(Positions.Count-1);
+        }
 
         for (int i = 0; i < Positions.Count; i++)
         {

@@ -207,6 +207,8 @@ public class MenuTests : GameTest
         string shown = Play("wait 5", "show");
         Assert.Contains("Turbo Tess\n  [rank 8]\n  You\n  [player badge]\n  Dusty Dan\n  [rank 10]", shown);
         Assert.EndsWith("Back, RankChallenge8, RankChallenge9", shown.Split('\n')[^2]);
+        // Back to the cars and on to the rivals again builds the same ranking.
+        Assert.Equal(shown, Play("click Back", "wait 3", "click Next", "wait 9.1", "show"));
         Play("click " + Find("Rank9").GetComponentInChildren<UnityEngine.UI.Button>().gameObject.name, "wait 0.02");
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(2, GameManager.Enemy_Index);
