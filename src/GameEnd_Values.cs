@@ -43,8 +43,8 @@ public class GameEndValues : MonoBehaviour {
 		int seconds = intTime % 60;
 		float miliSecond = time * 100f;
 		miliSecond %= 100f;
-		// Values above 99 are reset to 0 so that rounding never prints "100".
-		if(miliSecond > 99f)
+		// Values that would round to 100 are reset to 0 so that it is never printed.
+		if(miliSecond >= 99.5f)
 			miliSecond = 0f;
 		string _time = seconds.ToString("00") + " : " + miliSecond.ToString("00");
 		return _time;
