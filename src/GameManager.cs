@@ -74,7 +74,7 @@ public class GameManager : MonoBehaviour {
     Motor _Motor;
 
     string TimeToShow;
-    float startTime;
+    float raceTime;
     public float initialEnginePower;
 
     public GameObject Destination;
@@ -318,12 +318,11 @@ public class GameManager : MonoBehaviour {
             UC.Shift_Late_Prompt.SetActive(false);
         }
 
-        // startTime counts up from zero while the timer is on, so it is the elapsed race time, not
-        // a start timestamp.
+        // The race time counts up from zero while the timer is on.
         if (TriggerSystem.Timer)
         {
-            startTime += Time.deltaTime;
-            UC.Txt_TimerText.text = FormatTime(startTime);
+            raceTime += Time.deltaTime;
+            UC.Txt_TimerText.text = FormatTime(raceTime);
             playerValues.top_Speed = Mathf.Max(playerValues.top_Speed, VM.currentSpeed);
         }
 
