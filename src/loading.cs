@@ -20,7 +20,7 @@ public class loading : MonoBehaviour
         if (!MainMenuController.DirectLS)
         {
            
-            StartCoroutine(st());
+            StartCoroutine(PlaySplash());
         }
         else
         {
@@ -28,7 +28,7 @@ public class loading : MonoBehaviour
         }
         fadePanel.GetComponent<PlayUIAnim>().PlayAnim();
     }
-    IEnumerator st()
+    IEnumerator PlaySplash()
     {
         // The first visit runs the full splash (about 12 s); later visits use the short path.
         if (!MainMenuController.isSecondLoad)
