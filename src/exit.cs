@@ -14,7 +14,7 @@ public class exit : MonoBehaviour
     public GameObject Player;
     public bool closepanel;
 
-    public static GameObject instanc;
+    public static GameObject instance;
 
     void Start()
     {
@@ -22,10 +22,10 @@ public class exit : MonoBehaviour
 
 
         // Keeps one copy across scene loads; later copies destroy themselves in Start.
-        if (instanc == null)
+        if (instance == null)
         {
             DontDestroyOnLoad(this.gameObject);
-            instanc = gameObject;
+            instance = gameObject;
         }
         else
         {
