@@ -41,13 +41,12 @@ public class GameEndValues : MonoBehaviour {
 	string FormatTime(float time){
 		int intTime = (int)time;
 		int seconds = intTime % 60;
-		float miliSecond = time * 100f;
-		miliSecond %= 100f;
+		float hundredths = time * 100f;
+		hundredths %= 100f;
 		// Values that would round to 100 are reset to 0 so that it is never printed.
-		if(miliSecond >= 99.5f)
-			miliSecond = 0f;
-		string _time = seconds.ToString("00") + " : " + miliSecond.ToString("00");
-		return _time;
+		if(hundredths >= 99.5f)
+			hundredths = 0f;
+		return seconds.ToString("00") + " : " + hundredths.ToString("00");
 	}
 }
 
