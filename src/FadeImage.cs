@@ -34,9 +34,7 @@ public class FadeImage : MonoBehaviour {
 			var t = this.currentTime / durationOfLerp;
 			
 			var color = GetComponent<Image>().color;
-			var alpha = color.a;
-			alpha = Mathf.Lerp(initialAlpha, finalAlpha, t);
-			color.a = alpha;
+			color.a = Mathf.Lerp(initialAlpha, finalAlpha, t);
 			GetComponent<Image>().color = color;
 
 			if(t >= 1f)

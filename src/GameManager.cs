@@ -348,8 +348,7 @@ public class GameManager : MonoBehaviour {
             fraction = 0;
         }
 
-        string timeText = seconds.ToString("00") + " : " + fraction.ToString("00");
-        return timeText;
+        return seconds.ToString("00") + " : " + fraction.ToString("00");
     }
 
     /// <summary>

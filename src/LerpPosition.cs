@@ -76,7 +76,6 @@ using UnityEngine;
             z = angle.z - 360;
         else z = angle.z;
 
-        Vector3 _vec3 = new Vector3(x,y,z);
-        return _vec3;
+        return new Vector3(x,y,z);
     }
  }
