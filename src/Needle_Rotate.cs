@@ -121,10 +121,8 @@ public class Needle_Rotate : MonoBehaviour {
 		if(indicator.sprite == null)
 		{
 			indicator.gameObject.SetActive(false);
-			return;
 		} else {
 			indicator.gameObject.SetActive(true);
-			return;
 		}
 
 		
