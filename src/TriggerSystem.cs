@@ -112,9 +112,9 @@ public class TriggerSystem : MonoBehaviour {
     /// <summary>
     /// Brings the car to a stop by raising its drag by 1 every 0.75 s, up to 19, over about 15 s.
     /// </summary>
-    IEnumerator IncreaseDrag(GameObject col)
+    IEnumerator IncreaseDrag(GameObject car)
     {
-        Rigidbody _rigidbody = col.GetComponent<Rigidbody>();
+        Rigidbody _rigidbody = car.GetComponent<Rigidbody>();
 
         GameManager.GM.TireScreech.GetComponent<AudioSource>().Play();
         GameManager.GM.Current_Car.GetComponent<Car_Inputs_Custom>().StartCoroutine("_tireScreech");
